@@ -74,8 +74,8 @@ public class CardTests
         other.OnEndDrag(null);
         Assert.Equal(new Vector3(960, 140, 0), other.transform.position);
 
-        card.NotifyServerOfDropRpc(1, new Vector2(0.25f, 0.25f));
-        Assert.Equal(new Vector3(480, 270, 0), card.transform.localPosition);
+        card.NotifyServerOfDropRpc(1, new Vector2(-0.25f, 0.25f));
+        Assert.Equal(new Vector3(-480, 270, 0), card.transform.localPosition);
         card.NotifyServerOfDropRpc(1, Vector2.zero);
         Assert.Equal(gameHandler.boardSlots[1].transform.position, card.transform.position);
     }
