@@ -1,4 +1,4 @@
-// Unity's part, for the example and the tests: what the scene and the card prefab hold, the host, and the mouse.
+// Unity's part: what the scene and the card prefab hold, the host, and the mouse.
 using System;
 using System.Linq;
 using TMPro;
@@ -54,7 +54,6 @@ public static class Table
     {
         Build(2);
         var card = Deal("HA", 0, new Vector3(-100, -400, 0));
-        Deal("S10", 1, new Vector3(100, -400, 0));
         Input.mousePosition = card.transform.position;
         card.OnBeginDrag(null);
         Input.mousePosition = new Vector3(1200, 700, 0);

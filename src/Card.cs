@@ -133,7 +133,7 @@ public class Card : NetworkBehaviour, IBeginDragHandler, IDragHandler, IEndDragH
         Vector2 localPosition = Vector2.zero;
         RectTransform rect = GetComponent<RectTransform>();
         if (dropPoint == Vector2.zero) {
-            var player = NetworkManager.Singleton.ConnectedClients[sender].PlayerObject.GetComponent<PlayerData>();
+            var player = NetworkManager.Singleton.SpawnManager.GetPlayerNetworkObject(sender).GetComponent<PlayerData>();
             var playerId = _gameHandler.playerData.IndexOf(player);
             var boardSlot = _gameHandler.boardSlots[playerId];
             RectTransform rectBoard = boardSlot.transform.parent.GetComponent<RectTransform>();
@@ -240,7 +240,8 @@ public class Card : NetworkBehaviour, IBeginDragHandler, IDragHandler, IEndDragH
 
     private void SetHidden(bool hidden)
     {
-        isHidden.Value = hidden;
+        if (NetworkManager.IsServer)
+            isHidden.Value = hidden;
 
         textLeftTop.gameObject.SetActive(!hidden);
         textRightBottom.gameObject.SetActive(!hidden);

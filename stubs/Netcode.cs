@@ -1,5 +1,6 @@
 // Stand-in for Netcode for GameObjects (Unity.Netcode) and Unity.Collections, which no registry serves:
-// one host, an Rpc runs where it is called, and a call from another client is the same call with its id.
+// one host, an Rpc runs where it is called, a call from another client is the same call with its id,
+// and IsServer false plays a client.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -25,11 +26,16 @@ namespace Unity.Netcode
 
     public class NetworkVariable<T>
     {
-        public T Value;
+        T value;
+        public T Value
+        {
+            get => value;
+            set => this.value = NetworkManager.Singleton.IsServer ? value : throw new InvalidOperationException();
+        }
 
         public NetworkVariable(T value, NetworkVariableReadPermission read, NetworkVariableWritePermission write)
         {
-            Value = value;
+            this.value = value;
         }
     }
 
@@ -42,27 +48,28 @@ namespace Unity.Netcode
     public class NetworkManager : MonoBehaviour
     {
         public static NetworkManager Singleton;
-        public bool IsListening;
+        public bool IsListening, IsServer;
         public ulong LocalClientId;
-        public Dictionary<ulong, NetworkClient> ConnectedClients = new Dictionary<ulong, NetworkClient>();
+        public NetworkSpawnManager SpawnManager = new NetworkSpawnManager();
 
         public bool StartHost()
         {
             Singleton = this;
-            return IsListening = true;
+            return IsListening = IsServer = true;
         }
     }
 
-    public class NetworkClient
+    public class NetworkSpawnManager
     {
-        public NetworkObject PlayerObject;
+        internal readonly Dictionary<ulong, NetworkObject> playerObjects = new Dictionary<ulong, NetworkObject>();
+        public NetworkObject GetPlayerNetworkObject(ulong clientId) => playerObjects[clientId];
     }
 
     public class NetworkObject : MonoBehaviour
     {
         public void SpawnAsPlayerObject(ulong clientId)
         {
-            NetworkManager.Singleton.ConnectedClients[clientId] = new NetworkClient { PlayerObject = this };
+            NetworkManager.Singleton.SpawnManager.playerObjects[clientId] = this;
             gameObject.SendMessage("OnNetworkSpawn");
         }
     }

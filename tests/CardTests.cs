@@ -1,7 +1,8 @@
+using Unity.Netcode;
 using UnityEngine;
 using Xunit;
 
-// Table.Build puts the canvas's centre at (960, 540), the player's area at y 40 to 240 and the board at y 390 to 990.
+// Table.Build: canvas centre at (960, 540), player's area at y 40 to 240, board at y 390 to 990.
 public class CardTests
 {
     readonly GameHandler gameHandler = Table.Build(2);
@@ -76,7 +77,8 @@ public class CardTests
 
         card.NotifyServerOfDropRpc(1, new Vector2(-0.25f, 0.25f));
         Assert.Equal(new Vector3(-480, 270, 0), card.transform.localPosition);
-        card.NotifyServerOfDropRpc(1, Vector2.zero);
+        NetworkManager.Singleton.IsServer = false;
+        card.NotifyClientsOfDropRpc(1, Vector2.zero);
         Assert.Equal(gameHandler.boardSlots[1].transform.position, card.transform.position);
     }
 
@@ -91,5 +93,9 @@ public class CardTests
         card.OnBeginDrag(null);
         card.gameObject.SendMessage("Update");
         Assert.Equal("Back", card.imageCard.sprite.name);
+
+        NetworkManager.Singleton.IsServer = false;
+        card.NotifyClientsOfFlipRpc(1);
+        Assert.Equal("Diamonds", card.imageCard.sprite.name);
     }
 }
