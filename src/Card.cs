@@ -67,9 +67,9 @@ public class Card : NetworkBehaviour, IBeginDragHandler, IDragHandler, IEndDragH
         test = GameObject.Find("Canvas").GetComponent<Canvas>();
 
         SetHidden(isHidden.Value);
-        var backName = cardName.Value.ToString().Substring(1);
-        textLeftTop.text = backName;
-        textRightBottom.text = backName;
+        var rank = cardName.Value.ToString().Substring(1);
+        textLeftTop.text = rank;
+        textRightBottom.text = rank;
     }
 
     [Rpc(SendTo.Server)]
