@@ -26,7 +26,7 @@ public class Card : NetworkBehaviour, IBeginDragHandler, IDragHandler, IEndDragH
     );
 
     private GameHandler _gameHandler;
-    public Canvas test;
+    public Canvas canvas;
 
     public Sprite[] cardSprites;
     public Image imageCard;
@@ -64,7 +64,7 @@ public class Card : NetworkBehaviour, IBeginDragHandler, IDragHandler, IEndDragH
         Debug.Log("Hidden: " + isHidden.Value.ToString());
 
         _gameHandler = GameObject.Find("-GameHandler").GetComponent<GameHandler>();
-        test = GameObject.Find("Canvas").GetComponent<Canvas>();
+        canvas = GameObject.Find("Canvas").GetComponent<Canvas>();
 
         SetHidden(isHidden.Value);
         var rank = cardName.Value.ToString().Substring(1);
